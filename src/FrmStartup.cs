@@ -85,6 +85,7 @@ namespace Desktop.JALRITIXScreensaver
 							this.lastUpdate		= DateTime.Now;
 							this.timer1.Start();
 						}
+						subkey.Close();
 					}
 				}
 			}
@@ -215,7 +216,7 @@ namespace Desktop.JALRITIXScreensaver
 				{	// show setup
 					Application.Run( new FrmSetup() );
 
-					RegistryKey subkey2=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run",true);
+					RegistryKey subkey2=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
 					// After setup closes, the tray starts only if a Run entry exists and no other
 					// instance holds the mutex.
 					if(subkey2.GetValue("JALRITIXScreensaver") != null 
@@ -364,6 +365,7 @@ namespace Desktop.JALRITIXScreensaver
 			Process p2 = new Process();
 			p2.StartInfo.FileName="slideshbo.exe";
 			p2.Start();
+			p2.Dispose();
 		}
 
 

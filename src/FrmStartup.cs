@@ -134,25 +134,25 @@ namespace Desktop.JALRITIXScreensaver
 			// 
 			this.mnuStart.Index = 0;
 			this.mnuStart.Text = "Start screensaver";
-			this.mnuStart.Click += new System.EventHandler(this.menuItem1_Click);
+			this.mnuStart.Click += new System.EventHandler(this.mnuStart_Click);
 			// 
 			// mnuSetup
 			// 
 			this.mnuSetup.Index = 1;
 			this.mnuSetup.Text = "Setup";
-			this.mnuSetup.Click += new System.EventHandler(this.menuItem2_Click);
+			this.mnuSetup.Click += new System.EventHandler(this.mnuSetup_Click);
 			// 
 			// mnuUpdate
 			// 
 			this.mnuUpdate.Index = 2;
 			this.mnuUpdate.Text = "Update now";
-			this.mnuUpdate.Click += new System.EventHandler(this.menuItem3_Click);
+			this.mnuUpdate.Click += new System.EventHandler(this.mnuUpdate_Click);
 			// 
 			// mnuExit
 			// 
 			this.mnuExit.Index = 3;
 			this.mnuExit.Text = "Exit";
-			this.mnuExit.Click += new System.EventHandler(this.menuItem4_Click);
+			this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
 			// 
 			// pictureBox1
 			// 
@@ -183,7 +183,7 @@ namespace Desktop.JALRITIXScreensaver
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "JALRITIX Screensaver setup";
 			this.Load += new System.EventHandler(this.FrmStartup_Load);
-			this.Activated += new System.EventHandler(this.FrmSetup_Activated);
+			this.Activated += new System.EventHandler(this.FrmStartup_Activated);
 			this.ResumeLayout(false);
 
 		}
@@ -323,21 +323,21 @@ namespace Desktop.JALRITIXScreensaver
 			return false;
 		}
 
-		private void menuItem4_Click(object sender, System.EventArgs e)
+		private void mnuExit_Click(object sender, System.EventArgs e)
 		{
 			// The icon is hidden first so it does not remain in the tray after exit.
 			this.notifyIcon1.Visible = false;
 			Application.Exit();
 		}
 
-		private void FrmSetup_Activated(object sender, System.EventArgs e)
+		private void FrmStartup_Activated(object sender, System.EventArgs e)
 		{
 			// hide form
 			this.Visible = false;
 		}
 
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void mnuSetup_Click(object sender, System.EventArgs e)
 		{
 			FrmSetup setup = new FrmSetup(this);
 			setup.Show();
@@ -353,13 +353,13 @@ namespace Desktop.JALRITIXScreensaver
 			this.notifyIcon1.Visible = true;
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void mnuUpdate_Click(object sender, System.EventArgs e)
 		{
 			FrmDownload update = new FrmDownload(this);
 			update.Show();
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void mnuStart_Click(object sender, System.EventArgs e)
 		{
 			// start slideshbo.exe
 			Process p2 = new Process();

@@ -74,7 +74,7 @@ namespace Desktop.JALRITIXScreensaver
 						// once and counts now as the last update.
 						if(lastUpdateString.Trim().Length > 0)
 						{	// lastupdate already set
-							this.lastUpdate		= DateTime.Parse((string)subkey.GetValue("LastUpdate").ToString());
+							this.lastUpdate		= DateTime.Parse(lastUpdateString);
 							this.timer1.Start();
 						}
 						else
@@ -200,9 +200,6 @@ namespace Desktop.JALRITIXScreensaver
 		[STAThread]
 		static void Main(string[] args) 
 		{
-			String commandLine = Environment.CommandLine;
-			String[] parameters = commandLine.Split(" ".ToCharArray());	
-
 			// The first process owns this name, so its own zero-timeout waits succeed; a second
 			// process fails them and exits instead of adding another tray icon.
 			s_Mutex  = new Mutex( true, "JALRITIXScreensaver" );

@@ -213,10 +213,10 @@ namespace Desktop.JALRITIXScreensaver
 				{	// show setup
 					Application.Run( new FrmSetup() );
 
-					RegistryKey subkey2=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
+					RegistryKey runKey=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
 					// After setup closes, the tray starts only if a Run entry exists and no other
 					// instance holds the mutex.
-					if(subkey2.GetValue("JALRITIXScreensaver") != null 
+					if(runKey.GetValue("JALRITIXScreensaver") != null 
 						&& s_Mutex.WaitOne(0, false))
 					{	// task tray needs to startup
 						Application.Run( new FrmStartup());
@@ -359,10 +359,10 @@ namespace Desktop.JALRITIXScreensaver
 		private void mnuStart_Click(object sender, System.EventArgs e)
 		{
 			// start slideshbo.exe
-			Process p2 = new Process();
-			p2.StartInfo.FileName="slideshbo.exe";
-			p2.Start();
-			p2.Dispose();
+			Process p = new Process();
+			p.StartInfo.FileName="slideshbo.exe";
+			p.Start();
+			p.Dispose();
 		}
 
 
